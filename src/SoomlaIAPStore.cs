@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -5,21 +6,29 @@ using UnityEngine.Purchasing.Extension;
 
 public class SoomlaIAPStore : IStore
 {
+    static Dictionary<string, decimal> prices = new Dictionary<string, decimal>();
+    IStoreCallback biller;
     public SoomlaIAPStore() { }
     public static void SetupPrice(string sku, decimal price, bool consumable)
     {
+        prices[sku] = price;
     }
-    /// <summary>
-    /// The biller callback is not kept, so no product or purchase result is ever reported back.
-    /// </summary>
     public void Initialize(IStoreCallback biller)
     {
+        this.biller = biller;
     }
     public void RetrieveProducts(ReadOnlyCollection<ProductDefinition> productDefinitions)
     {
+        List<ProductDescription> products = new List<ProductDescription>();
+        foreach (ProductDefinition definition in productDefinitions)
+            if (prices.TryGetValue(definition.storeSpecificId, out decimal price))
+                products.Add(new ProductDescription(definition.storeSpecificId, new ProductMetadata(price.ToString(), "", "", "", price)));
+        biller.OnProductsRetrieved(products);
     }
+    // No billing service is here, so no purchase is ever paid.
     public void Purchase(ProductDefinition product, string developerPayload)
     {
+        biller.OnPurchaseFailed(new PurchaseFailureDescription(product.storeSpecificId, PurchaseFailureReason.PurchasingUnavailable, "No billing service"));
     }
     public void FinishTransaction(ProductDefinition product, string transactionId)
     {

@@ -7,14 +7,9 @@ namespace UnityEngine.Purchasing
 {
     public enum PurchaseFailureReason { PurchasingUnavailable }
 
-    public class ProductDefinition
+    public class ProductDefinition(string storeSpecificId)
     {
-        public string storeSpecificId;
-
-        public ProductDefinition(string storeSpecificId)
-        {
-            this.storeSpecificId = storeSpecificId;
-        }
+        public string storeSpecificId = storeSpecificId;
     }
 
     public class ProductMetadata
@@ -27,16 +22,10 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    public class ProductDescription
+    public class ProductDescription(string id, ProductMetadata metadata)
     {
-        public string storeSpecificId;
-        public ProductMetadata metadata;
-
-        public ProductDescription(string id, ProductMetadata metadata)
-        {
-            storeSpecificId = id;
-            this.metadata = metadata;
-        }
+        public string storeSpecificId = id;
+        public ProductMetadata metadata = metadata;
     }
 
     public class PurchaseFailureDescription
