@@ -1,6 +1,5 @@
-// The start: plays the engine's part and calls the scripts as the game would.
+// The start: calls the scripts as the engine and the game would.
 using System;
-using System.Collections.ObjectModel;
 using System.Text;
 using HomeNet;
 using UnityEngine.Purchasing;
@@ -12,28 +11,24 @@ public class Example
 	{
 		OpenUrl.Open (args[0]);
 		if (args.Length > 2) {
-			PurchasingSystem purchasing = new PurchasingSystem ();
+			var purchasing = new PurchasingSystem ();
 			SoomlaPurchasingModule.Instance ().Configure (purchasing);
 			CydezaNKPurchasingModule.Instance ().Configure (purchasing);
 			SoomlaIAPStore.SetupPrice (args[1], decimal.Parse (args[2]), true);
-			ProductDefinition product = new ProductDefinition (args[1]);
+			var product = new ProductDefinition (args[1]);
 			foreach (var store in purchasing.stores) {
 				Console.WriteLine (store.Key);
 				store.Value.Initialize (purchasing);
-				store.Value.RetrieveProducts (new ReadOnlyCollection<ProductDefinition> (new[] { product }));
+				store.Value.RetrieveProducts (Array.AsReadOnly (new[] { product }));
 				store.Value.Purchase (product, "");
 			}
 		}
 		if (args.Length > 4) {
 			NetUdpSocketNet.Init ();
-			NetEndPoint endPoint = new NetEndPoint ("127.0.0.1", int.Parse (args[3]));
-			NetUdpSocket receiver = NetUdpSocket.CreateSocket (endPoint);
-			NetUdpSocket sender = NetUdpSocket.CreateSocket (0);
-			byte[] data = Encoding.UTF8.GetBytes (args[4]);
-			sender.Send (data, data.Length, endPoint);
-			Console.WriteLine (Encoding.UTF8.GetString (receiver.Receive (ref endPoint)));
-			Console.WriteLine (endPoint.address + " " + endPoint.port);
-			Console.WriteLine (NetUdpSocket.GetPrivateIP ());
+			var endPoint = new NetEndPoint ("127.0.0.1", int.Parse (args[3]));
+			NetUdpSocket receiver = NetUdpSocket.CreateSocket (endPoint), sender = NetUdpSocket.CreateSocket (0);
+			sender.Send (Encoding.UTF8.GetBytes (args[4]), Encoding.UTF8.GetByteCount (args[4]), endPoint);
+			Console.WriteLine (Encoding.UTF8.GetString (receiver.Receive (ref endPoint)) + "\n" + endPoint.address + " " + endPoint.port + "\n" + NetUdpSocket.GetPrivateIP ());
 			sender.Close ();
 			receiver.Close ();
 		}

@@ -25,10 +25,9 @@ public class SoomlaIAPStore : IStore
                 products.Add(new ProductDescription(definition.storeSpecificId, new ProductMetadata(price.ToString(), "", "", "", price)));
         biller.OnProductsRetrieved(products);
     }
-    // No billing service is here, so no purchase is ever paid.
     public void Purchase(ProductDefinition product, string developerPayload)
     {
-        biller.OnPurchaseFailed(new PurchaseFailureDescription(product.storeSpecificId, PurchaseFailureReason.PurchasingUnavailable, "No billing service"));
+        biller.OnPurchaseFailed(new PurchaseFailureDescription(product.storeSpecificId, PurchaseFailureReason.PurchasingUnavailable, ""));
     }
     public void FinishTransaction(ProductDefinition product, string transactionId)
     {

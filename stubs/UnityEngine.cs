@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine, which no registry serves; it holds only what the scripts call.
+// Stand-in for the Unity engine, which no registry serves: only what the scripts call.
 using System;
 
 namespace UnityEngine
@@ -7,16 +7,9 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static RuntimePlatform platform {
-			get {
-				return OperatingSystem.IsLinux () ? RuntimePlatform.LinuxPlayer : RuntimePlatform.WindowsPlayer;
-			}
-		}
+		public static RuntimePlatform platform => OperatingSystem.IsLinux () ? RuntimePlatform.LinuxPlayer : RuntimePlatform.WindowsPlayer;
 
-		// The engine hands the link to the browser; the stand-in prints it.
-		public static void OpenURL (string url)
-		{
-			Console.WriteLine ("OpenURL " + url);
-		}
+		// Prints the link that the engine would open.
+		public static void OpenURL (string url) => Console.WriteLine ("OpenURL " + url);
 	}
 }

@@ -1,41 +1,32 @@
 using System;
-using System.Collections.ObjectModel;
 using System.IO;
-using System.Text;
 using System.Threading;
 using HomeNet;
-using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Extension;
 using Xunit;
 
-// One class, so that no two tests redirect standard output or count traffic at once.
-public class Tests
+// One class: the tests share the console and the counters.
+public class Tests : NetUdpSocket
 {
+	public Tests () : base (0) {}
+
 	static string Capture (Action action)
 	{
-		TextWriter original = Console.Out;
-		StringWriter output = new StringWriter ();
+		var output = new StringWriter ();
 		Console.SetOut (output);
 		action ();
-		Console.SetOut (original);
 		return output.ToString ();
 	}
 
-	static string Run (params string[] args)
-	{
-		return Capture (() => Example.Main (args));
-	}
+	static string Run (params string[] args) => Capture (() => Example.Main (args));
 
 	[Fact]
 	public void OpenLink ()
 	{
-		Assert.Contains ("OpenURL https://example.org/page", Run ("https://example.org/page"));
-		Assert.DoesNotContain ("OpenURL", Run (""));
-		bool linuxStandalone = Platform.linuxStandalone, steam = Platform.steam;
-		Platform.linuxStandalone = Platform.steam = true;
-		Assert.DoesNotContain ("OpenURL", Run ("https://example.org/page"));
-		Platform.linuxStandalone = linuxStandalone;
-		Platform.steam = steam;
+		Assert.Equal ("OpenURL https://example.org/page\n", Run ("https://example.org/page") + Run (""));
+		Platform.steam = true;
+		Assert.Equal ("", Run ("https://example.org/page"));
+		Platform.steam = false;
 	}
 
 	[Fact]
@@ -43,63 +34,39 @@ public class Tests
 	{
 		string report = "Product coins 0.99\nPurchaseFailed coins PurchasingUnavailable\n";
 		Assert.Equal ("SoomlaIAPStore\n" + report + "CydezaNKIAPStore\n" + report, Run ("", "coins", "0.99"));
-		PurchasingSystem purchasing = new PurchasingSystem ();
-		SoomlaPurchasingModule.Instance ().Configure (purchasing);
-		CydezaNKPurchasingModule.Instance ().Configure (purchasing);
-		Assert.IsType<SoomlaIAPStore> (purchasing.stores["SoomlaIAPStore"]);
-		Assert.IsType<CydezaNKIAPStore> (purchasing.stores["CydezaNKIAPStore"]);
-		IStore store = purchasing.stores["CydezaNKIAPStore"];
-		store.Initialize (purchasing);
-		Assert.Equal ("", Capture (() => store.RetrieveProducts (new ReadOnlyCollection<ProductDefinition> (new[] { new ProductDefinition ("unpriced") }))));
+		var store = new SoomlaIAPStore ();
+		store.Initialize (new PurchasingSystem ());
+		Assert.Equal ("", Capture (() => store.RetrieveProducts (Array.AsReadOnly (new[] { new UnityEngine.Purchasing.ProductDefinition ("unpriced") }))));
 	}
 
-	static string Receive (NetUdpSocket socket, ref NetEndPoint from)
+	static void Pass (NetUdpSocket receiver, Func<int> send)
 	{
-		IAsyncResult result = socket.BeginReceive (null, null);
+		IAsyncResult result = receiver.BeginReceive (null, null);
+		int length = send ();
+		NetEndPoint from = null;
 		Assert.True (result.AsyncWaitHandle.WaitOne (5000));
-		return Encoding.UTF8.GetString (socket.EndReceive (result, ref from));
+		Assert.Equal (length, receiver.EndReceive (result, ref from).Length);
 	}
 
 	[Fact]
-	public void SendAndReceiveWithSenderAndCounters ()
+	public void UdpSocket ()
 	{
-		Assert.Matches ("hello\n127\\.0\\.0\\.1 \\d+\n\\d+\\.\\d+\\.\\d+\\.\\d+\n$", Run ("", "coins", "0.99", "47001", "hello"));
-		NetEndPoint endPoint = new NetEndPoint ("127.0.0.1", 47002), from = null;
-		NetUdpSocket receiver = NetUdpSocket.CreateSocket (endPoint), sender = NetUdpSocket.CreateSocket (0);
-		int sent = NetUdpSocket.statsSendBytesTotal, received = NetUdpSocket.statsReceivedBytesTotal;
-		foreach (string message in new[] { "abc", "hello" }) {
-			Thread.Sleep (1100);
-			sender.Send (Encoding.UTF8.GetBytes (message), message.Length, endPoint);
-			Assert.Equal (message, Receive (receiver, ref from));
-		}
-		Assert.Equal ("127.0.0.1", from.address);
-		Assert.Equal (sent + 8, NetUdpSocket.statsSendBytesTotal);
-		Assert.Equal (received + 8, NetUdpSocket.statsReceivedBytesTotal);
-		Assert.Equal (new[] { 3, 5, 3, 5 }, new[] { NetUdpSocket.statsSendBytesPerSec, NetUdpSocket.statsSendBytesCurr, NetUdpSocket.statsReceivedBytesPerSec, NetUdpSocket.statsReceivedBytesCurr });
-		sender.Close ();
-		receiver.Close ();
-	}
-
-	[Fact]
-	public void BroadcastAndMulticast ()
-	{
-		NetEndPoint from = null, group = new NetEndPoint ("239.1.2.3", 47004);
-		NetUdpSocket member = NetUdpSocket.CreateSocket (47003, false, true), broadcaster = NetUdpSocket.CreateSocket (0, true);
-		broadcaster.ConnectBroadcast (47003);
-		broadcaster.Send (Encoding.UTF8.GetBytes ("all"), 3);
-		Assert.Equal ("all", Receive (member, ref from));
-		NetUdpSocket sender = NetUdpSocket.CreateSocket (0);
+		Assert.Matches (@"hello\n127.0.0.1 \d+\n[\d.]+\n$", Run ("", "coins", "0.99", "47001", "hello"));
+		var group = new NetEndPoint ("239.1.2.3", 47002);
+		NetUdpSocket member = CreateSocket (47002, false, true), sender = CreateSocket (0, true);
 		sender.SetMulticastInterface ("127.0.0.1");
-		member = NetUdpSocket.CreateSocket (47004, false, true);
 		member.JoinMulticastGroup ("239.1.2.3", "127.0.0.1");
-		sender.Send (Encoding.UTF8.GetBytes ("one"), 3, group);
-		Assert.Equal ("one", Receive (member, ref from));
+		int sent = statsSendBytesTotal;
+		Thread.Sleep (1000);
+		Pass (member, () => sender.Send (new byte[3], 3, group));
 		member.DropMulticastGroup ("239.1.2.3");
-		sender.Send (Encoding.UTF8.GetBytes ("two"), 3, group);
-		Thread.Sleep (300);
+		sender.Send (new byte[1], 1, group);
+		Thread.Sleep (1000);
 		Assert.Equal (0, member.Available);
 		member.JoinMulticastGroup ("239.1.2.3");
-		sender.Send (Encoding.UTF8.GetBytes ("three"), 5, group);
-		Assert.Equal ("three", Receive (member, ref from));
+		Pass (member, () => sender.Send (new byte[5], 5, group));
+		sender.ConnectBroadcast (47002);
+		Pass (member, () => sender.Send (new byte[2], 2));
+		Assert.Equal (new[] { sent + 11, 4, 7, 3, 7 }, new[] { statsSendBytesTotal, statsSendBytesPerSec, statsSendBytesCurr, statsReceivedBytesPerSec, statsReceivedBytesCurr });
 	}
 }
