@@ -27,7 +27,8 @@ public class Example
 			NetUdpSocketNet.Init ();
 			var endPoint = new NetEndPoint ("127.0.0.1", int.Parse (args[3]));
 			NetUdpSocket receiver = NetUdpSocket.CreateSocket (endPoint), sender = NetUdpSocket.CreateSocket (0);
-			sender.Send (Encoding.UTF8.GetBytes (args[4]), Encoding.UTF8.GetByteCount (args[4]), endPoint);
+			byte[] data = Encoding.UTF8.GetBytes (args[4]);
+			sender.Send (data, data.Length, endPoint);
 			Console.WriteLine (Encoding.UTF8.GetString (receiver.Receive (ref endPoint)) + "\n" + endPoint.address + " " + endPoint.port + "\n" + NetUdpSocket.GetPrivateIP ());
 			sender.Close ();
 			receiver.Close ();
