@@ -14,10 +14,8 @@ public class CydezaNKPurchasingModule : IPurchasingModule
 
     public void Configure(IPurchasingBinder binder)
     {
-        CydezaNKIAPStore store = new CydezaNKIAPStore();
-
         // Registers a new store under this name on every Configure call; the purchasing builder
         // looks the store up by this exact string.
-        binder.RegisterStore("CydezaNKIAPStore", store);
+        binder.RegisterStore("CydezaNKIAPStore", new CydezaNKIAPStore());
     }
 }

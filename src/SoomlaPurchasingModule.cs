@@ -14,10 +14,8 @@ public class SoomlaPurchasingModule : IPurchasingModule
 
     public void Configure(IPurchasingBinder binder)
     {
-        SoomlaIAPStore store = new SoomlaIAPStore();
-
         // The store is registered by this name, so product IDs and builder lookups must use
         // "SoomlaIAPStore" exactly.
-        binder.RegisterStore("SoomlaIAPStore", store);
+        binder.RegisterStore("SoomlaIAPStore", new SoomlaIAPStore());
     }
 }
