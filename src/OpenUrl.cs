@@ -11,10 +11,7 @@ public class OpenUrl {
 			return;
 		}
 		// Linux builds under Steam open no link at all; an empty url also returns early.
-		if (Platform.linuxStandalone && Platform.steam)
-		{
-		}
-		else
+		if (!(Platform.linuxStandalone && Platform.steam))
 		{
 			Application.OpenURL(url);
 		}
